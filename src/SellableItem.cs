@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Serialized so lists of these can be edited in the Unity inspector.
+/// </summary>
+[Serializable]
+public class SellableItem
+{
+	public string item;
+	public int sellPrice;
+}

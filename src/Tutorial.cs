@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class Tutorial : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Any key press destroys this object, closing the intro screen.
+        if(Input.anyKeyDown)
+        {
+            Destroy(gameObject);
+        }
+    }
+}
