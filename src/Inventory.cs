@@ -457,7 +457,7 @@ public class Inventory
             GameManager.Instance.UserInterface.ShowItemDescription(null);
         }
     }
-    public void HoverOff(Image image, int index)
+    public void HoverOff(Image image = null, int index = -1)
     {
         if (inventory.Count <= index)
         {
