@@ -188,7 +188,7 @@ public class Farmer : MonoBehaviour, IClickable
         {
             hands.transform.localScale = new Vector2(0.6f, 0.6f);
         }
-        else if (item != null && item.name == "Bread")
+        else if (item != null && item.name == "Loaf of Bread")
         {
             hands.transform.localScale = new Vector2(0.7f, 0.7f);
         }

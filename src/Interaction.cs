@@ -75,11 +75,11 @@ public class Interaction : MonoBehaviour
 
             if (Input.GetMouseButtonDown(0) && target != null)
             {
-                target.RightClickDown();
+                target.LeftClickDown();
             }
             else if (Input.GetMouseButtonDown(1) && target != null)
             {
-                target.LeftClickDown();
+                target.RightClickDown();
             }
             return;
         }

@@ -326,7 +326,7 @@ public class Sheep : MonoBehaviour, IClickable
 		}
 
 		var intX = (int)dest.x;
-		var intY = (int)dest.y;
+		var intY = -(int)dest.y;
 
 
 		// Destinations off the map are dropped and the animal simply rests again.
