@@ -222,6 +222,9 @@ public class Farmer : MonoBehaviour, IClickable
         {
             o.AllowInteraction();
         }
+        foreach (var o in FindObjectsOfType<WindMill>()) o.AllowInteraction();
+        foreach (var o in FindObjectsOfType<CheeseVat>()) o.AllowInteraction();
+        foreach (var o in FindObjectsOfType<Egg>()) o.AllowInteraction();
     }
     
     public void Walk(Vector2 pos)
