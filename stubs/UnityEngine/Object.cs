@@ -32,7 +32,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, null);
 
         /// <summary>
-        /// The copy is destroyed at the end of the frame, as the engine does.
+        /// The object is destroyed at the end of the frame, as in the engine.
         /// </summary>
         public static void Destroy(Object obj)
         {
