@@ -117,15 +117,16 @@ public static class Program
     /// </summary>
     static void Show(Transform widget, string label = null)
     {
+        var name = widget.gameObject.name;
         if (!widget.gameObject.activeSelf) return;
-        if (widget.gameObject.name == "Inventory" || widget.gameObject.name == "Buy" || widget.gameObject.name == "Sell" || widget.gameObject.name == "Shop Window")
+        if (name == "Inventory" || name == "Buy" || name == "Sell" || name == "Shop Window")
         {
             var index = 0;
-            foreach (Transform part in widget) Show(part, widget.gameObject.name == "Shop Window" ? null : widget.gameObject.name + "/" + index++);
+            foreach (Transform part in widget) Show(part, name == "Shop Window" ? null : name + "/" + index++);
             return;
         }
         var parts = Describe(widget).ToList();
-        if (parts.Count > 0) Console.WriteLine((label ?? widget.gameObject.name) + ": " + string.Join(", ", parts));
+        if (parts.Count > 0) Console.WriteLine((label ?? name) + ": " + string.Join(", ", parts));
     }
 
     static System.Collections.Generic.IEnumerable<string> Describe(Transform part)
