@@ -325,8 +325,8 @@ public class Sheep : MonoBehaviour, IClickable
 			dest = origin;
 		}
 
-		var intX = (int)dest.x;
-		var intY = -(int)dest.y;
+		var intX = Mathf.RoundToInt(dest.x);
+		var intY = -Mathf.RoundToInt(dest.y);
 
 
 		// Destinations off the map are dropped and the animal simply rests again.

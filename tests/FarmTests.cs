@@ -260,22 +260,25 @@ public class FarmTests : Play
         {
             Inventory.Add(animals[i], 1);
             Inventory.Equip(animals[i]);
-            Act(8 + 2 * i, -12, i == 0 ? 5 : 2.5f);
-            Assert.Equal(new Vector3(8 + 2 * i, -12, -1), Where(animals[i] + "(Clone)"));
+            Act(0, -14 - 2 * i, i == 0 ? 12.5f : 2.5f);
+            Assert.Equal(new Vector3(0, -14 - 2 * i, -1), Where(animals[i] + "(Clone)"));
             Assert.Equal(0, Stack(animals[i]));
         }
 
+        // Placed on the left edge, they keep trying to step off the farm, whose edge is half a
+        // tile outside the outer tiles.
+        var placed = animals.Select(animal => GameObject.Find(animal + "(Clone)")).ToArray();
         var seen = animals.Select(_ => new HashSet<string>()).ToArray();
         var farthest = new float[animals.Length];
-        for (var frame = 0; frame < 40 / Program.FrameTime; frame++)
+        for (var frame = 0; frame < 600 / Program.FrameTime; frame++)
         {
             Run("wait 0.02");
             for (var i = 0; i < animals.Length; i++)
             {
-                var animal = GameObject.Find(animals[i] + "(Clone)");
-                Assert.InRange(animal.transform.position.x, -1, 20);
-                Assert.InRange(animal.transform.position.y, -20, 1);
-                farthest[i] = System.Math.Max(farthest[i], Vector2.Distance(animal.transform.position, new Vector2(8 + 2 * i, -12)));
+                var animal = placed[i];
+                Assert.InRange(animal.transform.position.x, -0.5f, 19.5f);
+                Assert.InRange(animal.transform.position.y, -19.5f, 0.5f);
+                farthest[i] = System.Math.Max(farthest[i], Vector2.Distance(animal.transform.position, new Vector2(0, -14 - 2 * i)));
                 seen[i].Add(animal.GetComponent<SpriteRenderer>().sprite.name);
             }
         }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: vectors, rotation, colour, time and random numbers.
+// Stand-in for the Unity engine: vectors, rotation, colour, rounding, time and random numbers.
 using System;
 
 namespace UnityEngine
@@ -84,6 +84,14 @@ namespace UnityEngine
         public static Color black => new Color(0, 0, 0);
 
         public override string ToString() => $"({r:0.##}, {g:0.##}, {b:0.##}, {a:0.##})";
+    }
+
+    public static class Mathf
+    {
+        /// <summary>
+        /// A half rounds to the even number.
+        /// </summary>
+        public static int RoundToInt(float f) => (int)MathF.Round(f);
     }
 
     public static class Time

@@ -25,8 +25,6 @@ namespace UnityEngine
 
         public override int GetHashCode() => base.GetHashCode();
 
-        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, null);
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Clone(original, null, position);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent, null);
