@@ -63,7 +63,7 @@ public class CameraMovement : MonoBehaviour
 
             // Any pan key or a middle-click leaves follow mode on this frame.
             if (Input.GetKeyDown(KeyCode.W) || Input.GetKeyDown(KeyCode.S) ||
-                Input.GetKey(KeyCode.A) || Input.GetKeyDown(KeyCode.D) || Input.GetMouseButtonDown(2))
+                Input.GetKeyDown(KeyCode.A) || Input.GetKeyDown(KeyCode.D) || Input.GetMouseButtonDown(2))
             {
                 brokenFollow = true;
             }

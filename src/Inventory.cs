@@ -249,7 +249,7 @@ public class Inventory
     {
         for (int i = 0; i < inventory.Count; i++)
         {
-            if (inventory[i].name == name)
+            if (inventory[i] != null && inventory[i].name == name)
             {
                 Equip(i, true);
                 return;
@@ -389,7 +389,7 @@ public class Inventory
     
         for (int i = 0; i < inventory.Count; i++)
         {
-            if (inventory[i].name == "Wheat")
+            if (inventory[i] != null && inventory[i].name == "Wheat")
             {
                 int stack = inventory[i].stack;
                 inventory[i] = new InventoryItem(find);

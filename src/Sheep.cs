@@ -304,9 +304,11 @@ public class Sheep : MonoBehaviour, IClickable
 
 				if (worldTile.tile.Item == Item.Wall)
 				{
-					// This stops the current walk and blinking, so the animal turns straight for
-					// home.
+					// This stops the current walk, so the animal turns straight for home, and
+					// restarts the blink from the open-eyed frame.
 					StopAllCoroutines();
+					sprite.sprite = blinkSprites[0];
+					StartCoroutine(Blink());
 					StartCoroutine(Wander(true));
 				}
 			}
@@ -338,7 +340,7 @@ public class Sheep : MonoBehaviour, IClickable
 
 
 
-		if (x > 0)
+		if (dest.x > transform.position.x)
 		{
 			sprite.flipX = true;
 		}
@@ -362,6 +364,9 @@ public class Sheep : MonoBehaviour, IClickable
 			yield return null;
 		}
 
+		// The loop stops short by up to 0.02, so the animal is set on the destination: otherwise
+		// each walk home ends nearer the wall, until it rests inside the wall's trigger.
+		transform.position = dest;
 		sprite.sortingOrder = 8 + (-(int)dest.y);
 		sprite.flipY = false;
 		animator.SetBool("running", false);

@@ -31,8 +31,8 @@ public class Tile
     /// </summary>
     private int growth=0;
     /// <summary>
-    /// Set by watering and cleared only by a harvest, so it carries over every growth stage of one
-    /// crop.
+    /// Set by watering and cleared when the crop is harvested, trampled or dug up, so it carries over
+    /// every growth stage of one crop.
     /// </summary>
     private bool watered=false;
 
@@ -43,7 +43,7 @@ public class Tile
         this.worldLocation = new Vector2(location.x, -location.y);
         // Must run before UpdateFloor and UpdateItem, which write to the sprite renderers it
         // creates.
-        this.BuildGameObject();
+        this.BuildGameObject(floor);
         this.UpdateFloor(floor);
         this.UpdateItem(Item.Nothing);
     }
@@ -138,7 +138,7 @@ public class Tile
         }
     }
 
-    private void BuildGameObject()
+    private void BuildGameObject(Floor floor)
     {
         this.worldTile = new GameObject(floor.ToString()+" Tile").AddComponent<WorldTile>();
         this.worldTile.onHoverEnter += this.OnHoverEnter;
@@ -529,6 +529,7 @@ public class Tile
                 case Item.WheatMin:
                 case Item.WheatMid:
                 case Item.WheatMax:
+                    this.watered = false;
                     this.UpdateItem(Item.Nothing);
                     break;
             }
@@ -692,6 +693,7 @@ public class Tile
                 this.interactable = true;
                 // The item is cleared before the floor turns back to grass, and both calls refill
                 // hp.
+                this.watered = false;
                 this.UpdateItem(Item.Nothing);
                 this.UpdateFloor(Floor.Grass);
                 GameManager.Instance.Inventory.Remove("Spade",5);

@@ -8,7 +8,7 @@ using System.Collections;
 public class World
 {
     private Tile[,] grid;
-    [SerializeField] int worldSize = 10;
+    [SerializeField] int worldSize = 20;
     [SerializeField] float tickSpeed = 5;
     private WaitForSeconds tickWait;
 

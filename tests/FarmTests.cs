@@ -199,15 +199,27 @@ public class FarmTests : Play
     public void SpadeDigsTilledSoilBackToGrassWithItsCrop()
     {
         Inventory.Add("Spade", 1);
+        Inventory.Add("Bucket of Water", 1);
         Run("key Alpha1");
         Act(11, -8, 2.5f);
         Run("key Alpha3");
         Act(11, -8, 1);
+        Inventory.Equip("Bucket of Water");
+        Act(11, -8, 2.5f);
         Inventory.Equip("Spade");
         Act(11, -8, 2);
         Assert.Equal("Grass", Sprites(11, -8)[0]);
         Assert.DoesNotContain("CarrotSeeds", Sprites(11, -8));
         Assert.Equal(95, Stack("Spade"));
+
+        // The crop planted next starts unwatered.
+        Inventory.Equip("Hoe");
+        Act(11, -8, 2.5f);
+        Inventory.Equip("Carrot Seeds");
+        Act(11, -8, 1);
+        Inventory.Equip("Bucket of Water");
+        Act(11, -8, 2.5f);
+        Assert.Equal(80, Stack("Bucket of Water"));
     }
 
     [Fact]
@@ -317,11 +329,16 @@ public class FarmTests : Play
         Act(5, -12, 1);
 
         Run("wait 60");
-        var home = GameObject.FindGameObjectsWithTag("Sheep").Single(sheep => sheep != trampler).transform.position;
-        Assert.Equal(5, home.x, 0.5);
-        Assert.Equal(-12, home.y, 0.5);
+        var penned = GameObject.FindGameObjectsWithTag("Sheep").Single(sheep => sheep != trampler).transform;
+        Assert.Equal(5, penned.position.x, 0.5);
+        Assert.Equal(-12, penned.position.y, 0.5);
         foreach (var (x, y) in Ring(14, -12).Where(t => t.x != 14 && t.y != -12)) Assert.Contains(Sprites(x, y), s => s.StartsWith("Carrot"));
         Assert.Contains(Ring(14, -12).Where(t => t.x == 14 || t.y == -12), t => !Sprites(t.x, t.y).Contains("WheatSeeds"));
+
+        // Its walks home end on the same point, so it never comes to rest inside a wall.
+        Run("wait 840");
+        Assert.Equal(5, penned.position.x, 0.5);
+        Assert.Equal(-12, penned.position.y, 0.5);
     }
 
     [Fact]
