@@ -100,7 +100,7 @@ public class Tile
     /// <summary>
     /// Lifts the busy lock that is set while a job is pending on this square.
     /// </summary>
-    public void SetInteratable()
+    public void SetInteractable()
     {
         this.interactable = true;
     }

@@ -62,7 +62,7 @@ public class World
         {
             for(int y = 0; y < worldSize; y++)
             {
-                grid[x,y].SetInteratable();
+                grid[x,y].SetInteractable();
             }
         }
     }
