@@ -181,8 +181,7 @@ public class Tile
             {
                 // From hp 25 down, each tick reverts with a chance of 1 in hp+1: 1 in 26 at hp 25,
                 // and 1 in 2 at hp 1.
-                int x = UnityEngine.Random.Range(0,hp+1);
-                if(x==0)
+                if(UnityEngine.Random.Range(0,hp+1)==0)
                 {
                     this.UpdateFloor(Floor.Grass);
                 }
@@ -205,8 +204,7 @@ public class Tile
                     // after 14.
                     if (this.growth > 27)
                     {
-                        int x = UnityEngine.Random.Range(0,3);
-                        if(x==0)
+                        if(UnityEngine.Random.Range(0,3)==0)
                         {
                             this.growth = 0;
                             this.UpdateItem(Item.WheatMin);
@@ -219,8 +217,7 @@ public class Tile
                 case Item.WheatMin:
                     if (this.growth > 27)
                     {
-                        int x = UnityEngine.Random.Range(0,3);
-                        if(x==0)
+                        if(UnityEngine.Random.Range(0,3)==0)
                         {
                             this.growth = 0;
                             this.UpdateItem(Item.WheatMid);
@@ -231,8 +228,7 @@ public class Tile
                 case Item.WheatMid:
                     if (this.growth > 27)
                     {
-                        int x = UnityEngine.Random.Range(0,3);
-                        if(x==0)
+                        if(UnityEngine.Random.Range(0,3)==0)
                         {
                             this.growth = 0;
                             this.UpdateItem(Item.WheatMax);
@@ -247,8 +243,7 @@ public class Tile
                 case Item.CornSeeds:
                     if (this.growth > 25)
                     {
-                        int x = UnityEngine.Random.Range(0,3);
-                        if(x==0)
+                        if(UnityEngine.Random.Range(0,3)==0)
                         {
                             this.growth = 0;
                             this.UpdateItem(Item.CornMin);
@@ -259,8 +254,7 @@ public class Tile
                 case Item.CornMin:
                     if (this.growth > 25)
                     {
-                        int x = UnityEngine.Random.Range(0,3);
-                        if(x==0)
+                        if(UnityEngine.Random.Range(0,3)==0)
                         {
                             this.growth = 0;
                             this.UpdateItem(Item.CornMid);
@@ -271,8 +265,7 @@ public class Tile
                 case Item.CornMid:
                     if (this.growth > 25)
                     {
-                        int x = UnityEngine.Random.Range(0,3);
-                        if(x==0)
+                        if(UnityEngine.Random.Range(0,3)==0)
                         {
                             this.growth = 0;
                             this.UpdateItem(Item.CornMax);
@@ -288,8 +281,7 @@ public class Tile
                 case Item.CarrotSeeds:
                     if (this.growth > 15)
                     {
-                        int x = UnityEngine.Random.Range(0,3);
-                        if(x==0)
+                        if(UnityEngine.Random.Range(0,3)==0)
                         {
                             this.growth = 0;
                             this.UpdateItem(Item.CarrotsMid);
@@ -300,8 +292,7 @@ public class Tile
                 case Item.CarrotsMid:
                     if (this.growth > 15)
                     {
-                        int x = UnityEngine.Random.Range(0,3);
-                        if(x==0)
+                        if(UnityEngine.Random.Range(0,3)==0)
                         {
                             this.growth = 0;
                             this.UpdateItem(Item.CarrotsMax);
@@ -315,8 +306,7 @@ public class Tile
                 case Item.TomatoSeeds:
                     if (this.growth > 21)
                     {
-                        int x = UnityEngine.Random.Range(0,3);
-                        if(x==0)
+                        if(UnityEngine.Random.Range(0,3)==0)
                         {
                             this.growth = 0;
                             this.UpdateItem(Item.TomatoMid);
@@ -327,8 +317,7 @@ public class Tile
                 case Item.TomatoMid:
                     if (this.growth > 21)
                     {
-                        int x = UnityEngine.Random.Range(0,3);
-                        if(x==0)
+                        if(UnityEngine.Random.Range(0,3)==0)
                         {
                             this.growth = 0;
                             this.UpdateItem(Item.TomatoMax);
@@ -342,8 +331,7 @@ public class Tile
                 case Item.PotatoSeeds:
                     if (this.growth > 28)
                     {
-                        int x = UnityEngine.Random.Range(0,3);
-                        if(x==0)
+                        if(UnityEngine.Random.Range(0,3)==0)
                         {
                             this.growth = 0;
                             this.UpdateItem(Item.PotatoMid);
@@ -354,8 +342,7 @@ public class Tile
                 case Item.PotatoMid:
                     if (this.growth > 28)
                     {
-                        int x = UnityEngine.Random.Range(0,3);
-                        if(x==0)
+                        if(UnityEngine.Random.Range(0,3)==0)
                         {
                             this.growth = 0;
                             this.UpdateItem(Item.PotatoMax);
@@ -840,22 +827,19 @@ public class Tile
                 GameManager.Instance.Inventory.Remove("Fishing Rod",2);
                 // Combined odds per cast are clown fish 5/75, salmon 14/75, tuna 28/75 and nothing
                 // 28/75.
-                int x = UnityEngine.Random.Range(0,15);
-                if(x==0)//1/15 chance of getting a clownfish
+                if(UnityEngine.Random.Range(0,15)==0)//1/15 chance of getting a clownfish
                 {
                     GameManager.Instance.Inventory.Add("Clown Fish",1);
                 }
                 else
                 {
-                    x = UnityEngine.Random.Range(0,5);
-                    if(x==0)//1/5 chance of getting a salmon
+                    if(UnityEngine.Random.Range(0,5)==0)//1/5 chance of getting a salmon
                     {
                         GameManager.Instance.Inventory.Add("Salmon",1);
                     }
                     else
                     {
-                        x = UnityEngine.Random.Range(0, 2);
-                        if(x==0)//1/2 chance of getting a tuna
+                        if(UnityEngine.Random.Range(0, 2)==0)//1/2 chance of getting a tuna
                         {
                             GameManager.Instance.Inventory.Add("Tuna",1);
                         }
