@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class Interaction : MonoBehaviour
 {
     [SerializeField] private GameObject interactionUi;
-    private Text interactionuiText;
+    private Text interactionUiText;
     private Camera cam;
     private RaycastHit2D hit;
     private IClickable target;
@@ -15,19 +15,19 @@ public class Interaction : MonoBehaviour
     {
         cam = Camera.main;
         // Expects a Text component on the first child of interactionUi.
-        interactionuiText = interactionUi.transform.GetChild(0).GetComponent<Text>();
-        interactionuiText.text = string.Empty;
+        interactionUiText = interactionUi.transform.GetChild(0).GetComponent<Text>();
+        interactionUiText.text = string.Empty;
     }
 
     public void ShowInteractionText(Vector2 pos, string text)
     {
         interactionUi.transform.position = pos;
-        interactionuiText.text = text;
+        interactionUiText.text = text;
     }
 
     public void HideInteractionText()
     {
-        interactionuiText.text = string.Empty;
+        interactionUiText.text = string.Empty;
     }
 
     public void OverUi(bool over)
@@ -63,13 +63,13 @@ public class Interaction : MonoBehaviour
         // Otherwise the current target is exited and cleared below.
         if (!overUi && !menuOpen && hit.collider)
         {
-            var x = hit.collider.gameObject.GetComponent<IClickable>();
+            var clickable = hit.collider.gameObject.GetComponent<IClickable>();
             // HoverEnter and HoverExit fire only when the object under the cursor changes. Moving
             // onto a non-clickable collider also counts as a change, to null.
-            if (x != target)
+            if (clickable != target)
             {
                 target?.HoverExit();
-                target = x;
+                target = clickable;
                 target?.HoverEnter();
             }
 
