@@ -9,21 +9,21 @@ public class AnimalSpawner
 
     public void SpawnSheep(Vector2 loc)
     {
-        var sheepprefab = Object.Instantiate(sheep, loc, Quaternion.identity);
+        var spawnedSheep = Object.Instantiate(sheep, loc, Quaternion.identity);
         // Vector2 loc puts the instance at z 0; every spawn then shifts it to z -1, so loc (3, 4)
         // ends at (3, 4, -1).
-        sheepprefab.transform.position += new Vector3(0, 0, -1);
+        spawnedSheep.transform.position += new Vector3(0, 0, -1);
     }
 
     public void SpawnCow(Vector2 loc)
     {
-        var cowprefab = Object.Instantiate(cow, loc, Quaternion.identity);
-        cowprefab.transform.position += new Vector3(0, 0, -1);
+        var spawnedCow = Object.Instantiate(cow, loc, Quaternion.identity);
+        spawnedCow.transform.position += new Vector3(0, 0, -1);
     }
 
     public void SpawnChicken(Vector2 loc)
     {
-        var chickenprefab = Object.Instantiate(chicken, loc, Quaternion.identity);
-        chickenprefab.transform.position += new Vector3(0, 0, -1);
+        var spawnedChicken = Object.Instantiate(chicken, loc, Quaternion.identity);
+        spawnedChicken.transform.position += new Vector3(0, 0, -1);
     }
 }
