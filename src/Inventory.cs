@@ -529,8 +529,8 @@ public class Inventory
 
             // The index is copied into a local so each click handler captures its own slot number
             // rather than the shared loop variable.
-            int x = i;
-            slot.GetComponent<Button>().onClick.AddListener(() => { Equip(x); });
+            int slotIndex = i;
+            slot.GetComponent<Button>().onClick.AddListener(() => { Equip(slotIndex); });
 
             slot.GetComponent<InventorySlot>().index = i;
             Image slotImage = slot.transform.GetChild(0).GetComponent<Image>();

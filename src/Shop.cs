@@ -61,13 +61,13 @@ public class Shop
                 slot.transform.GetChild(1).GetChild(1).GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
             }
 
-            int x = i;
+            int itemIndex = i;
             // Affordability is checked again at click time because the coin balance can change
             // after the slot was drawn.
-            slot.GetComponent<Button>().onClick.AddListener(() => { if (GameManager.Instance.CoinPurse.Coins >= shop.buyableItems[x].buyPrice)
+            slot.GetComponent<Button>().onClick.AddListener(() => { if (GameManager.Instance.CoinPurse.Coins >= shop.buyableItems[itemIndex].buyPrice)
             {
-                    GameManager.Instance.CoinPurse.Spend(shop.buyableItems[x].buyPrice);
-                    GameManager.Instance.Inventory.Add(shop.buyableItems[x].item, 1);
+                    GameManager.Instance.CoinPurse.Spend(shop.buyableItems[itemIndex].buyPrice);
+                    GameManager.Instance.Inventory.Add(shop.buyableItems[itemIndex].item, 1);
                     DrawShop(shop);
             }
                 
@@ -95,14 +95,14 @@ public class Shop
                 slot.transform.GetChild(1).GetChild(0).GetComponent<Text>().color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
                 slot.transform.GetChild(1).GetChild(1).GetComponent<Image>().color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
             }
-                int x = i;
+                int itemIndex = i;
             slot.GetComponent<Button>().onClick.AddListener(() => {
-                if (GameManager.Instance.Inventory.Has(shop.sellableItems[x].item))
+                if (GameManager.Instance.Inventory.Has(shop.sellableItems[itemIndex].item))
                 {
                     // Coins are paid before the item is removed. The shop flag makes percent items
                     // leave whole.
-                    GameManager.Instance.CoinPurse.Give(shop.sellableItems[x].sellPrice);
-                    GameManager.Instance.Inventory.Remove(shop.sellableItems[x].item, 1, true);
+                    GameManager.Instance.CoinPurse.Give(shop.sellableItems[itemIndex].sellPrice);
+                    GameManager.Instance.Inventory.Remove(shop.sellableItems[itemIndex].item, 1, true);
                     DrawShop(shop);
                 }
 
